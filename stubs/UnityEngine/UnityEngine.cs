@@ -157,7 +157,7 @@ namespace UnityEngine
             if (routine.MoveNext()) routines.Add((owner, routine, Time.time + ((routine.Current as WaitForSeconds)?.seconds ?? 0)));
         }
 
-        static List<Component> Started() => scene.SelectMany(g => g.components).Where(c => c.started).ToList();
+        static List<Component> Components(bool started) => scene.SelectMany(g => g.components).Where(c => c.started == started).ToList();
 
         // Runs one frame of dt seconds with these keys ("left", "right", "space") held.
         public static void Frame(float dt, params string[] keys)
@@ -165,16 +165,16 @@ namespace UnityEngine
             Time.deltaTime = dt;
             Input.down = keys.Except(Input.held).ToArray();
             Input.held = keys;
-            foreach (var component in scene.SelectMany(g => g.components).Where(c => !c.started).ToList())
+            foreach (var component in Components(started: false))
             {
                 component.started = true;
                 Call(component, "Start");
             }
-            foreach (var component in Started()) Call(component, "Update");
+            foreach (var component in Components(started: true)) Call(component, "Update");
             var due = routines.FindAll(r => r.due <= Time.time);
             routines.RemoveAll(due.Contains);
             foreach (var (owner, routine, _) in due) Resume(owner, routine);
-            foreach (var component in Started()) Call(component, "FixedUpdate");
+            foreach (var component in Components(started: true)) Call(component, "FixedUpdate");
             Touch();
             Remove(g => g.dying);
             if (SceneManagement.SceneManager.next is string next) Load(next);
