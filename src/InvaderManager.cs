@@ -8,6 +8,7 @@ public class InvaderManager : MonoBehaviour {
     public static int numberInvaders;
 
     private Text text;
+    private bool ending;
 
 	// Use this for initialization
 	void Start () {
@@ -21,20 +22,20 @@ public class InvaderManager : MonoBehaviour {
 	void Update () {
         if (numberInvaders <= 0)
         {
-            // This branch runs every frame while the condition holds, so a new EndGame coroutine
-            // starts each frame until the reload.
-            StartCoroutine(EndGame());
+            // This branch runs every frame while the condition holds; ending keeps EndGame to one start.
+            if (!ending) StartCoroutine(EndGame());
             text.text = "VICTORY!";
         }
         else if (MovePlayer.playerHealth <= 0)
         {
-            StartCoroutine(EndGame());
+            if (!ending) StartCoroutine(EndGame());
             text.text = "GAME OVER!";
         }
     }
 
 	IEnumerator EndGame()
 	{
+		ending = true;
 		// Five second pause so the end message stays visible before the level reloads.
 		yield return new WaitForSeconds(5);
 		
