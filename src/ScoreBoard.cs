@@ -22,15 +22,15 @@ public class ScoreBoard : MonoBehaviour {
 
         // Each 10 health maps to one life icon; 30 shows three, 20 removes the third, 10 the
         // second, 0 the first.
-        if (MovePlayer.playerHealth <= 20 && MovePlayer.playerHealth > 10)
+        if (MovePlayer.playerHealth <= 20)
         {
             Destroy(GameObject.Find("SpaceshipLife3"));
         }
-        else if (MovePlayer.playerHealth <= 10 && MovePlayer.playerHealth > 0)
+        if (MovePlayer.playerHealth <= 10)
         {
             Destroy(GameObject.Find("SpaceshipLife2"));
         }
-        else if (MovePlayer.playerHealth <= 0)
+        if (MovePlayer.playerHealth <= 0)
         {
             Destroy(GameObject.Find("SpaceshipLife1"));
         }
