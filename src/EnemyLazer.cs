@@ -12,6 +12,10 @@ public class EnemyLazer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         transform.position += Vector3.down * speed * Time.deltaTime;
+        if(transform.position.y < -4.5f)
+        {
+            Destroy(gameObject);
+        }
 	}
 
     void OnCollisionEnter2D(Collision2D obj)
