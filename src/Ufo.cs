@@ -42,8 +42,8 @@ public class Ufo : MonoBehaviour {
     {
         if(obj.gameObject.tag == "lazer")
         {
-            // The sound is played on this object, which is destroyed right after.
-            ufoAudio.PlayOneShot(ufoExplosion, 1f);
+            // The sound is played at this point, not on this object, which is destroyed right after.
+            AudioSource.PlayClipAtPoint(ufoExplosion, transform.position, 1f);
 
             ScoreBoard.score += 100000;
             Destroy(gameObject);

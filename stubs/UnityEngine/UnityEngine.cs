@@ -101,6 +101,7 @@ namespace UnityEngine
     public class AudioSource : Component
     {
         public void PlayOneShot(AudioClip clip, float volume) => Console.WriteLine("sound: " + clip.name);
+        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume) => new AudioSource().PlayOneShot(clip, volume);
     }
 
     public class MonoBehaviour : Component
