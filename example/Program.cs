@@ -40,7 +40,6 @@ public static class Level
             }
 
         var ufo = Make("UFO", "ufo", 0, 0, 0.6f, 0.3f, true);
-        ufo.AddComponent<AudioSource>();
         ufo.AddComponent<Ufo>().ufoExplosion = new AudioClip { name = "ufoExplosion" };
         var spawnUfo = new GameObject("UFO_Manager").AddComponent<Spawn_UFO>();
         spawnUfo.ufo = ufo;

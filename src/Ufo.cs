@@ -5,11 +5,9 @@ public class Ufo : MonoBehaviour {
     private float speed;
     private bool moveLeft;
     public AudioClip ufoExplosion;
-    private AudioSource ufoAudio;
 
 	// Use this for initialization
 	void Start () {
-        ufoAudio = GetComponent<AudioSource>();
         speed = 1f;
         // Saucers spawned left of centre fly right and those on the right fly left, crossing the
         // screen.
